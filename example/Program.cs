@@ -26,7 +26,7 @@ public static class Example
             if (Run(line))
                 Console.WriteLine(ScreenLine());
             else
-                Console.WriteLine("commands: " + string.Join(", ", Buttons.Select(b => b.method + (b.arg == null ? "" : " N")).Distinct()) + ", Escape, swipe DX, wait SECONDS");
+                Console.WriteLine("commands: " + string.Join(", ", Buttons.Select(b => b.method + (b.arg == null ? "" : " N")).Distinct()) + ", Escape, swipe DX, wait SECONDS, pass");
         }
     }
 
@@ -57,6 +57,14 @@ public static class Example
         {
             for (int i = 1; i < Math.Round(number / FrameTime); i++)
                 Engine.Frame(FrameTime);
+        }
+        else if (command.Trim() == "pass")
+        {
+            // The physics' part: the player's collider enters the ring that shows now.
+            GameObject ring = Engine.Objects.FirstOrDefault(o => o.activeInHierarchy && o.GetComponent<CheckPoint_Trigger>() != null);
+            GameObject player = GameObject.FindGameObjectWithTag("Player");
+            if (ring != null && player != null)
+                ring.SendMessage("OnTriggerEnter", player.GetComponent<Collider>());
         }
         else
         {
@@ -187,7 +195,10 @@ public static class Example
         {
             string name = i == 2 ? "SSR" : i == 4 ? "SSL" : i == 19 ? "Last" : "Ring " + (i + 1);
             checkPoint.checkPointObjects[i] = Make(name, checkPoint.gameObject);
+            checkPoint.checkPointObjects[i].AddComponent<CheckPoint_Trigger>().checkPoint = checkPoint;
         }
-        Make("Player").tag = "Player";
+        GameObject player = Make("Player");
+        player.tag = "Player";
+        player.AddComponent<Collider>();
     }
 }

@@ -123,6 +123,7 @@ public class Vehicle_selection : MonoBehaviour
         // The coin label is re-read every frame, so any PlayerPrefs change to "Coins" shows up
         // without a separate refresh call.
         Cash_text.text = PlayerPrefs.GetInt("Coins").ToString();
+        Detail();
         // Back/Escape walks back one screen: garage goes to menu, level list goes to garage, and
         // otherwise the quit panel toggles. The loading screen blocks it.
         if (Input.GetKeyDown(KeyCode.Escape))

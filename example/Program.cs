@@ -147,7 +147,7 @@ public static class Example
 
         v.MainMenuPanel = Make("MainMenuPanel");
         Button("Menu_To_Garage", v.MainMenuPanel, cam, "Menu_To_Garage");
-        v.SoundOff = Make("SoundOff", Button("Sound_set", v.MainMenuPanel, cam, "Sound_set"));
+        v.SoundOff = Make("SoundOff", Button("Sound_set", v.MainMenuPanel, cam, "Sound_set"), false);
         Button("Quit", v.MainMenuPanel, cam, "Quit");
 
         v.VehicleSelectionPanel = Make("VehicleSelectionPanel", null, false);

@@ -26,7 +26,7 @@ public static class Example
             if (Run(line))
                 Console.WriteLine(ScreenLine());
             else
-                Console.WriteLine("commands: " + string.Join(", ", Buttons.Select(b => b.method + (b.arg == null ? "" : " N")).Distinct()) + ", Escape, swipe DX, wait SECONDS, pass");
+                Console.WriteLine("commands: " + string.Join(", ", Buttons.Select(b => b.method + (b.arg == null ? "" : " N")).Distinct().Concat(new[] { "Escape", "swipe DX", "wait SECONDS", "pass" })));
         }
     }
 

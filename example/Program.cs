@@ -68,7 +68,7 @@ public static class Example
         }
         else
         {
-            object arg = words.Length == 2 && numbered ? (object)(int)number : null;
+            object arg = numbered ? (object)(int)number : null;
             var matching = Buttons.Where(b => words.Length > 0 && b.method == words[0] && Equals(b.arg, arg)).ToList();
             if (matching.Count == 0)
                 return false;

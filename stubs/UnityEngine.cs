@@ -180,7 +180,7 @@ namespace UnityEngine
             }
             foreach (Pending r in Routines.ToArray())
             {
-                if (Routines.Contains(r) && frameCount > r.frame && Time.time >= r.time) Step(r);
+                if (frameCount > r.frame && Time.time >= r.time) Step(r);
             }
             Input.key = KeyCode.None;
             Input.touches = new Touch[0];

@@ -995,7 +995,8 @@ public class Vehicle_selection : MonoBehaviour
         yield return new WaitForSeconds(1f);
         AdmobManager.instance.ShowInterstitial();
         yield return new WaitForSeconds(.1f);
-        SceneManager.LoadScene(1);
+        if (async != null) async.allowSceneActivation = true;
+        else SceneManager.LoadScene(1);
         yield return new WaitForSeconds(3f);
         Load_admob();
     }
@@ -1027,7 +1028,10 @@ public class Vehicle_selection : MonoBehaviour
             else
             {
                 Loading.SetActive(true);
-                SceneManager.LoadScene(1);
+                // Once the preload has begun, a direct load would wait behind it, so the preload
+                // is let in instead.
+                if (async != null) async.allowSceneActivation = true;
+                else SceneManager.LoadScene(1);
             }
         }
         else

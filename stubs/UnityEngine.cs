@@ -184,8 +184,9 @@ namespace UnityEngine
             }
             Input.key = KeyCode.None;
             Input.touches = new Touch[0];
-            if (sceneAsked >= 0) Load(sceneAsked);
-            else if (asyncLoad != null && asyncLoad.allowSceneActivation) Load(asyncLoad.scene);
+            // A load held by allowSceneActivation = false keeps every later load waiting behind it.
+            if (asyncLoad != null) { if (asyncLoad.allowSceneActivation) Load(asyncLoad.scene); }
+            else if (sceneAsked >= 0) Load(sceneAsked);
         }
 
         internal static void Step(Pending r)

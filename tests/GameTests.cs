@@ -250,6 +250,7 @@ public class GameTests
         Assert.Equal(3, GameManager.Instance.CurrentLevelNumber);
 
         v = Garage();
+        Wait(1.1f);
         AdmobManager.instance.ShowInterstitial();
         v.Level_To_Play(1);
         Assert.True(v.Loading.activeSelf);

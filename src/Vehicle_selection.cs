@@ -171,8 +171,10 @@ public class Vehicle_selection : MonoBehaviour
             else
             {
                 // With no single-finger touch, the camera drifts slowly. With cameraRotateSpeed 5
-                // it eases toward 0.1 degrees per frame, and the view widens back toward 60.
+                // it eases toward 0.1 degrees per frame, and the view widens back toward 60 unless
+                // a zoom-in is under way.
                 x = Mathf.Lerp(x, cameraRotateSpeed * 0.02f, Time.deltaTime * 3);
+                if (!zoomin)
                 maincamera.fieldOfView = Mathf.Lerp(maincamera.fieldOfView, 60, Time.deltaTime);
             }
             // The camera orbits player_lookat around world up, so its height and distance from the
@@ -183,8 +185,10 @@ public class Vehicle_selection : MonoBehaviour
         if (zoomin == true)
         {
 
+            // Lerp only approaches 38 from above, so zoom-in counts as done once the value passes
+            // 38.5.
             main_cam.GetComponent<Camera>().GetComponent<Camera>().fieldOfView = Mathf.Lerp(main_cam.GetComponent<Camera>().GetComponent<Camera>().fieldOfView, 38, 1.2f * Time.deltaTime);
-            if (main_cam.GetComponent<Camera>().GetComponent<Camera>().fieldOfView < 38f)
+            if (main_cam.GetComponent<Camera>().GetComponent<Camera>().fieldOfView < 38.5f)
             {
                 zoomin = false;
             }

@@ -199,6 +199,14 @@ public class GameTests
         v.Zoom();
         Wait(3);
         Assert.True(camera.fieldOfView > 55);
+
+        // In the garage the zoom-in ends near 38, not held back by the idle widening.
+        v.Menu_To_Garage();
+        v.Zoom();
+        Wait(3);
+        Assert.True(camera.fieldOfView < 40);
+        Wait(3);
+        Assert.True(camera.fieldOfView > 55);
     }
 
     [Fact]

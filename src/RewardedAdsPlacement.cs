@@ -25,6 +25,8 @@ public class RewardedAdsPlacement : MonoBehaviour
     public void ShowAd()
     {
         once = true;
+        // A press while still waiting restarts the wait, so one ad shows for any number of presses.
+        StopAllCoroutines();
         StartCoroutine(WaitForAd() );
     }
 

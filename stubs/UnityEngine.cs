@@ -104,6 +104,7 @@ namespace UnityEngine
             Engine.Routines.Add(r);
             Engine.Step(r);
         }
+        public void StopAllCoroutines() { Engine.Routines.RemoveAll(r => r.owner == this); }
     }
 
     public class WaitForSeconds

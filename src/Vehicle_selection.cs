@@ -187,8 +187,8 @@ public class Vehicle_selection : MonoBehaviour
 
             // Lerp only approaches 38 from above, so zoom-in counts as done once the value passes
             // 38.5.
-            main_cam.GetComponent<Camera>().GetComponent<Camera>().fieldOfView = Mathf.Lerp(main_cam.GetComponent<Camera>().GetComponent<Camera>().fieldOfView, 38, 1.2f * Time.deltaTime);
-            if (main_cam.GetComponent<Camera>().GetComponent<Camera>().fieldOfView < 38.5f)
+            maincamera.fieldOfView = Mathf.Lerp(maincamera.fieldOfView, 38, 1.2f * Time.deltaTime);
+            if (maincamera.fieldOfView < 38.5f)
             {
                 zoomin = false;
             }
@@ -198,8 +198,8 @@ public class Vehicle_selection : MonoBehaviour
 
             // Lerp only approaches 60 and never quite reaches it, so zoom-out counts as done once
             // the value passes 59.5.
-            main_cam.GetComponent<Camera>().GetComponent<Camera>().fieldOfView = Mathf.Lerp(main_cam.GetComponent<Camera>().GetComponent<Camera>().fieldOfView, 60, 1.2f * Time.deltaTime);
-            if (main_cam.GetComponent<Camera>().GetComponent<Camera>().fieldOfView > 59.5f)
+            maincamera.fieldOfView = Mathf.Lerp(maincamera.fieldOfView, 60, 1.2f * Time.deltaTime);
+            if (maincamera.fieldOfView > 59.5f)
             {
                 zoomout = false;
             }
@@ -855,7 +855,7 @@ public class Vehicle_selection : MonoBehaviour
     /// </summary>
     public void Zoom()
     {
-        if(main_cam.GetComponent<Camera>().GetComponent<Camera>().fieldOfView>40)
+        if(maincamera.fieldOfView>40)
         {
             zoomin = true;
             zoomout = false;

@@ -50,8 +50,7 @@ public class RewardedAdsPlacement : MonoBehaviour
         }
 
                //--- Monetization ---
-               ShowAdPlacementContent ad = null;
-               ad = Monetization.GetPlacementContent(placementId) as ShowAdPlacementContent;
+               ShowAdPlacementContent ad = Monetization.GetPlacementContent(placementId) as ShowAdPlacementContent;
 
                if (ad != null)
                {
